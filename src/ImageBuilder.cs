@@ -40,14 +40,14 @@ public class ImageBuilder : MonoBehaviour {
 
  public void buildImage(){
 	 
-// Values from -8 to 0 leave every image hidden, so most calls with few images show nothing; index
-// 0 is never shown.
+// Values from -8 to -1 leave every image hidden, so most calls with few images show nothing; 0 and
+// up show that image.
 int rand=UnityEngine.Random.Range(-8,imgs.Length);
 	 for (int i = 0; i < imgs.Length; i++)
 	 {
 		 imgs[i].gameObject.SetActive(false);
 	 }
-if(rand>0){
+if(rand>=0){
 
 		 imgs[rand].gameObject.SetActive(true);
 		 imgs[rand].sprite=pub[pubIndex].ssImage[UnityEngine.Random.Range(0,pub[pubIndex].ssImage.Length)];

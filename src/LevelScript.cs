@@ -65,7 +65,7 @@ animal=GameObject.FindWithTag("Player").transform;
 		else{levelTime=120-UnityEngine.Random.Range(5f,20f);}
 		for (int i = 1; i <= checkpointCount; i++)
 		{
-			if(checkpointInstantiate<makerCount-1){
+			if(checkpointInstantiate<makerCount-2){
 		GameObject cp=Instantiate(checkpointPrefab,makers[39-levelCount].GetChild(checkpointInstantiate).localPosition,makers[39-levelCount].GetChild(checkpointInstantiate).localRotation);
 		checkpointInstantiate+=5;
 			}
@@ -110,7 +110,7 @@ if(reklamCikacakAlan>2){reklamCikacakAlan=2;}
 			if(!isPause){
 			levelTime-=Time.deltaTime;}
 			// levelTime counts down, so the ad fires once the remaining time drops to reklamTime.
-			if(reklamTime-levelTime<=0&&!reklamCikti){
+			if(reklamTime-levelTime>=0&&!reklamCikti){
 					Invoke("reklamGoster",0.5f);
 				reklamCikti=true;}
 		}

@@ -112,12 +112,17 @@ public class LevelTests {
 		Assert.Same(sprites,ib.pub[1].ssImage);
 		Assert.NotEqual(before,sprites);
 		Assert.Equal(before.OrderBy(s=>s.name),sprites.OrderBy(s=>s.name));
-		for (int i = 0; i < 50; i++){
+		bool[] seen=new bool[ib.imgs.Length];
+		for (int i = 0; i < 100; i++){
 			ib.buildImage();
 			Image[] shown=ib.imgs.Where(m=>m.gameObject.activeSelf).ToArray();
 			Assert.InRange(shown.Length,0,1);
-			if(shown.Length==1){Assert.Contains(shown[0].sprite,sprites);}
+			foreach (Image m in shown){
+				Assert.Contains(m.sprite,sprites);
+				seen[Array.IndexOf(ib.imgs,m)]=true;
+			}
 		}
+		Assert.All(seen,Assert.True);
 	}
 
 	[Fact]
@@ -146,5 +151,31 @@ public class LevelTests {
 		Mode(0);
 		Host.Play(10);
 		Assert.Equal(1,Object.FindObjectOfType<Reklam>().shown);
+	}
+
+	[Fact]
+	public void TimedAdWaitsForReklamTime(){
+		LevelScript ls=Mode(2);
+		ls.reklamTime=ls.levelTime-5;
+		ls.reklamCikti=false;
+		Host.Play(4);
+		Assert.Equal(0,Object.FindObjectOfType<Reklam>().shown);
+		Host.Play(2);
+		Assert.Equal(1,Object.FindObjectOfType<Reklam>().shown);
+	}
+
+	[Fact]
+	public void CheckpointsKeepOffTheLastTwoMakers(){
+		foreach (int level in new[]{34,35,38}){
+			for (int seed = 0; seed < 5; seed++){
+				UnityEngine.Random.InitState(seed);
+				LevelScript ls=Level(level);
+				Transform maker=ls.makers[39-level];
+				GameObject[] placed=GameObject.FindGameObjectsWithTag("checkpoint");
+				Assert.Equal("0/"+placed.Length,ls.checkpoint.text);
+				Assert.DoesNotContain(placed,c=>c.transform.position==maker.GetChild(maker.childCount-1).localPosition
+					||c.transform.position==maker.GetChild(maker.childCount-2).localPosition);
+			}
+		}
 	}
 }
