@@ -83,8 +83,7 @@ namespace UnityEngine {
 			Time.deltaTime=seconds*Time.timeScale;
 			Time.time+=Time.deltaTime;
 			foreach (var i in invokes.Where(i=>i.due<=Time.time).ToArray()){
-				invokes.Remove(i);
-				i.target.gameObject.SendMessage(i.method);
+				if(invokes.Remove(i)){i.target.gameObject.SendMessage(i.method);}
 			}
 			Send("Update");
 		}
