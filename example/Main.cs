@@ -95,7 +95,7 @@ public static class Host {
 			string[] w=line.Split(' ',StringSplitOptions.RemoveEmptyEntries);
 			if(w.Length==0){continue;}
 			if(float.TryParse(w[0],out float seconds)){Play(seconds);}
-			else if(w[0]=="checkpoint"){ls.checkpointCount--;}
+			else if(w[0]=="checkpoint"){GameObject c=GameObject.FindWithTag("checkpoint");if(c){c.SetActive(false);ls.checkpointCount--;}}
 			else if(w[0]=="animal"){RunInto(GameObject.FindWithTag("Player"));}
 			else if(w[0]=="setGame"){Object.FindObjectOfType<ImageBuilder>().setGame(int.Parse(w[1]),int.Parse(w[2]));}
 			else{PlayerLoop.Send(w[0]);}

@@ -63,7 +63,7 @@ animal=GameObject.FindWithTag("Player").transform;
 		if(levelCount>10&&levelCount<24){levelTime+=25;}
 		else if(levelCount>=24&&levelCount<39){levelTime+=50;}
 		else{levelTime=120-UnityEngine.Random.Range(5f,20f);}
-		for (int i = 1; i <= checkpointCount; i++)
+		for (int i = 1, n = checkpointCount; i <= n; i++)
 		{
 			if(checkpointInstantiate<makerCount-2){
 		GameObject cp=Instantiate(checkpointPrefab,makers[39-levelCount].GetChild(checkpointInstantiate).localPosition,makers[39-levelCount].GetChild(checkpointInstantiate).localRotation);
@@ -109,8 +109,8 @@ if(reklamCikacakAlan>2){reklamCikacakAlan=2;}
 		if(levelTime>0){
 			if(!isPause){
 			levelTime-=Time.deltaTime;}
-			// levelTime counts down, so the ad fires once the remaining time drops to reklamTime.
-			if(reklamTime-levelTime>=0&&!reklamCikti){
+			// levelTime counts down, so the mode 2 ad fires once the remaining time drops to reklamTime.
+			if(reklamCikacakAlan==2&&reklamTime-levelTime>=0&&!reklamCikti){
 					Invoke("reklamGoster",0.5f);
 				reklamCikti=true;}
 		}
@@ -223,6 +223,7 @@ public void resumeButon(){
 				if(UnityEngine.Random.Range(0,100)<=75){
 				Invoke("reklamGosterGoMenu",1.2f);
 				}
+				else{Application.LoadLevel(0);}
 			reklamCikti=true;
 			}
 		else{

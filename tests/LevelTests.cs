@@ -83,11 +83,12 @@ public class LevelTests {
 		Assert.Equal(Application.loadedLevelName,Application.asked);
 		Level(39).nextLevel();
 		Assert.Equal("0",Application.asked);
-		ls=Level(7);
-		ls.HomeButton();
-		Host.Play(2);
-		ls.HomeButton();
-		Assert.Equal("0",Application.asked);
+		for (int seed = 0; seed < 20; seed++){
+			UnityEngine.Random.InitState(seed);
+			Level(7).HomeButton();
+			Host.Play(2);
+			Assert.Equal("0",Application.asked);
+		}
 	}
 
 	[Fact]
@@ -162,11 +163,14 @@ public class LevelTests {
 		Assert.Equal(0,Object.FindObjectOfType<Reklam>().shown);
 		Host.Play(2);
 		Assert.Equal(1,Object.FindObjectOfType<Reklam>().shown);
+		ls=Mode(1);
+		Host.Play(ls.levelTime-1);
+		Assert.Equal(0,Object.FindObjectOfType<Reklam>().shown);
 	}
 
 	[Fact]
 	public void CheckpointsKeepOffTheLastTwoMakers(){
-		foreach (int level in new[]{34,35,38}){
+		foreach (int level in new[]{34,35,38,24}){
 			for (int seed = 0; seed < 5; seed++){
 				UnityEngine.Random.InitState(seed);
 				LevelScript ls=Level(level);
