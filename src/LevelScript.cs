@@ -66,7 +66,7 @@ animal=GameObject.FindWithTag("Player").transform;
 		for (int i = 1, n = checkpointCount; i <= n; i++)
 		{
 			if(checkpointInstantiate<makerCount-2){
-		GameObject cp=Instantiate(checkpointPrefab,makers[39-levelCount].GetChild(checkpointInstantiate).localPosition,makers[39-levelCount].GetChild(checkpointInstantiate).localRotation);
+		Instantiate(checkpointPrefab,makers[39-levelCount].GetChild(checkpointInstantiate).localPosition,makers[39-levelCount].GetChild(checkpointInstantiate).localRotation);
 		checkpointInstantiate+=5;
 			}
 			else{
@@ -80,10 +80,10 @@ animal=GameObject.FindWithTag("Player").transform;
 				// Health pickups stay two makers clear of each end, so a level needs more than
 				// four makers.
 				int hpInst=UnityEngine.Random.Range(2,levelMakers.Length-2);
-		GameObject hpobj=Instantiate(hp,levelMakers[hpInst].position+Vector3.up*1.5f,levelMakers[hpInst].rotation);
+		Instantiate(hp,levelMakers[hpInst].position+Vector3.up*1.5f,levelMakers[hpInst].rotation);
 			}
 		}
-		GameObject cp2=Instantiate(checkpointPrefab,finishPoint[39-levelCount].localPosition,finishPoint[39-levelCount].localRotation);
+		Instantiate(checkpointPrefab,finishPoint[39-levelCount].localPosition,finishPoint[39-levelCount].localRotation);
 		// The finish counts as one more checkpoint, so the win check needs every placed checkpoint
 		// plus the finish.
 		checkpointCount++;
