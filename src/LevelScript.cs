@@ -46,9 +46,9 @@ animal=GameObject.FindWithTag("Player").transform;
 		// Roads children are indexed by levelCount, while start points, makers and finish points
 		// use 39 - levelCount, so these arrays run in reverse order and need 40 entries.
 		Roads.GetChild(levelCount).gameObject.SetActive(true);
-		int levLevel=39-levelCount;
-		GameObject.FindWithTag("Player").transform.position=startPoint[levLevel].position;
-		GameObject.FindWithTag("Player").transform.rotation=startPoint[levLevel].rotation;
+		int pointIndex=39-levelCount;
+		GameObject.FindWithTag("Player").transform.position=startPoint[pointIndex].position;
+		GameObject.FindWithTag("Player").transform.rotation=startPoint[pointIndex].rotation;
 		int makerCount=makers[39-levelCount].childCount;
 		levelMakers=new Transform[makerCount];
 		for (int i = 0; i < levelMakers.Length; i++)
